@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using CustomUiElements;
+
+namespace SYSATIX.ViewFramework
+{
+	using SYSATIX.Extensions;
+	using CustomUiElements;
+    using MiniJSON;
+
+    public class ScheduleView : View
+	{
+		public List<MinMaxSlider> weekMinMaxSliders;
+
+		public override void Show(bool isOptionalTween = false)
+		{
+			UIManager.GetView<HeaderView>().ShowHeader(name);
+
+			base.Show(isOptionalTween);
+		}
+        public void Show(string data)
+        {
+            ParseAndSetData(data);
+            UIManager.GetView<HeaderView>().ShowHeader(name);
+
+            base.Show(false);
+        }
+        public override void GoBack()
+        {
+            Debug.Log("Go Back History");
+            base.GoBack();
+        }
+        /// <summary>
+        /// Format: days separated by '^', each day "HH:MM*HH:MM" for start and end. Example
+        /// "06:00*18:00" sets the start slider to 6 and the max slider to 24 - 18 = 6. Only the
+        /// hour part is used.
+        /// </summary>
+        private void ParseAndSetData(string data)
+        {
+            var mS = data.Split('^');
+            int i = 0;
+            foreach (var s in mS)
+            {
+                var s1 = s.Split('*');
+                var str1 = s1[0].Split(':');
+                var str2 = s1[1].Split(':');
+                weekMinMaxSliders[i].MinSlider.value = float.Parse(str1[0]);
+                // An end of 23 with nonzero minutes, as in the "23:59" written by SaveSchedule,
+                // means the end of the day, so the max slider is set to 0, which is 24 - 24.
+                if (float.Parse(str2[0]) >= 23 && float.Parse(str2[1]) > 0)
+                {
+                    weekMinMaxSliders[i].MaxSlider.value = (24 - (float.Parse("24")));
+
+                }
+                else
+                {
+                    weekMinMaxSliders[i].MaxSlider.value = (24 - (float.Parse(str2[0])));
+                }
+                i++;
+            }
+        }
+
+        /// <summary>
+        /// Builds the same format ParseAndSetData reads, one entry per slider, with '^' only
+        /// between entries.
+        /// </summary>
+        public void SaveSchedule()
+        {
+            UIManager.ShowView<LoadingView>();
+            string save = string.Empty;
+            int i = 0;
+            foreach (var t in weekMinMaxSliders)
+            {
+                save = save + t.MinSlider.value.ToString("00") + ":00";
+                save = save + "*";
+                // An end of 24 cannot be written as an hour, so it is saved as "23:59"; example:
+                // start 6, end 24 gives "06:00*23:59".
+                if (t.MaxSlider.RealValue < 24)
+                {
+                    save = save + t.MaxSlider.RealValue.ToString("00") + ":00";
+                }
+                else
+                {
+                    save = save + "23:59";
+                }
+                if (i != weekMinMaxSliders.Count - 1)
+                {
+                    save = save + "^";
+                }
+                Debug.Log(t.MinSlider.value + " : " + t.MaxSlider.RealValue);
+                i++;
+            }
+            Debug.Log(save);
+            Manager.WebApiManager.CallScheduleDataApi(Manager.DataManager.userId, save, (success, result) =>
+            {
+                var data = MiniJSON.Json.Deserialize(result) as Dictionary<string, object>;
+                // On failure the loading view stays visible, because nothing else here hides it.
+                if (success && data != null)
+                {
+                    UIManager.HideView<LoadingView>();
+                }
+            });
+        }
+    }
+}
