@@ -6,6 +6,7 @@ using CustomUiElements;
 namespace SYSATIX.ViewFramework
 {
 	using SYSATIX.Extensions;
+	using SYSATIX.Manager;
 	using CustomUiElements;
     using MiniJSON;
 

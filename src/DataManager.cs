@@ -1,0 +1,11 @@
+namespace SYSATIX.Manager
+{
+    using UnityEngine;
+
+    public class DataManager : MonoBehaviour
+    {
+        public string userId;
+        public bool isWaterOpen;
+        public bool isMute;
+    }
+}

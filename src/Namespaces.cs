@@ -1,0 +1,11 @@
+namespace SYSATIX.Extensions
+{
+}
+
+namespace SYSATIX.Utilities
+{
+}
+
+namespace SYSATIX.Platform
+{
+}

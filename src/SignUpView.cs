@@ -1,0 +1,11 @@
+namespace SYSATIX.ViewFramework
+{
+    public class SignUpView : View
+    {
+        public override void Show(bool isOptionalTween = false)
+        {
+            UIManager.GetView<HeaderView>().ShowHeader(name);
+            base.Show(isOptionalTween);
+        }
+    }
+}
