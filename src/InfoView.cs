@@ -128,12 +128,7 @@ namespace SYSATIX.ViewFramework
                    if(success)
                    {
                         var data = MiniJSON.Json.Deserialize(result) as Dictionary<string, object>;
-                        if (data != null)
-                        {
-                            // A parsed reply whose response is not "success" goes to the error
-                            // branch; a reply that does not parse as a JSON object takes neither
-                            // branch and leaves the loading view shown.
-                            if (data["response"].ToString().Equals("success"))
+                            if (data != null && data["response"].ToString().Equals("success"))
                             {
                                 CallUserSetAPI();
                         }
@@ -143,7 +138,6 @@ namespace SYSATIX.ViewFramework
                                 UIManager.GetView<MessagePopupView>().ShowWithDetails("Error", "Error in setting wifi credentials", null);
                                 ShowFirstPage();
                             }
-                        }
                     }
                    else
                     {
@@ -164,18 +158,15 @@ namespace SYSATIX.ViewFramework
                 if (success)
                 {
                     var data = MiniJSON.Json.Deserialize(result) as Dictionary<string, object>;
-                    if (data != null)
+                    if (data != null && data["response"].ToString().Equals("success"))
                     {
-                        if (data["response"].ToString().Equals("success"))
-                        {
-                            CallSetUserResetAPI();
-                        }
-                        else
-                        {
-                            UIManager.HideView<LoadingView>();
-                            UIManager.GetView<MessagePopupView>().ShowWithDetails("Error", "Error in setting user credentials", null);
-                            ShowFirstPage();
-                        }
+                        CallSetUserResetAPI();
+                    }
+                    else
+                    {
+                        UIManager.HideView<LoadingView>();
+                        UIManager.GetView<MessagePopupView>().ShowWithDetails("Error", "Error in setting user credentials", null);
+                        ShowFirstPage();
                     }
                 }
                 else

@@ -67,6 +67,10 @@ namespace SYSATIX.ViewFramework
                                             Hide(false);
                                             UIManager.ShowView<HomeView>();
                                         }
+                                        else if (!success1)
+                                        {
+                                            UIManager.GetView<MessagePopupView>().ShowWithDetails("Error", "Error in logging in user", null);
+                                        }
                                         else
                                         {
                                             // The user id is stored even without pairing because

@@ -96,10 +96,10 @@ namespace SYSATIX.ViewFramework
             Manager.WebApiManager.CallScheduleDataApi(Manager.DataManager.userId, save, (success, result) =>
             {
                 var data = MiniJSON.Json.Deserialize(result) as Dictionary<string, object>;
-                // On failure the loading view stays visible, because nothing else here hides it.
-                if (success && data != null)
+                UIManager.HideView<LoadingView>();
+                if (!success || data == null)
                 {
-                    UIManager.HideView<LoadingView>();
+                    UIManager.GetView<MessagePopupView>().ShowWithDetails("Error", "Error in saving schedule", null);
                 }
             });
         }

@@ -1,5 +1,6 @@
 namespace Tests
 {
+    using SYSATIX.Manager;
     using SYSATIX.ViewFramework;
     using Xunit;
 
@@ -28,6 +29,10 @@ namespace Tests
             Run("ScheduleView.GoBack");
             Assert.False(Shown<ScheduleView>());
             Assert.Equal("HomeView", View<HeaderView>().titleText.text);
+            Manager.WebApiManager.serverUrl = $"http://127.0.0.1:{FreePort()}/";
+            Run("ScheduleView.SaveSchedule");
+            Assert.Equal("Error", Popup());
+            Assert.False(Shown<LoadingView>());
         }
     }
 }

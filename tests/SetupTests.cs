@@ -1,6 +1,8 @@
 namespace Tests
 {
     using System;
+    using System.Net;
+    using System.Threading.Tasks;
     using Example;
     using SYSATIX.Manager;
     using SYSATIX.ViewFramework;
@@ -51,6 +53,30 @@ namespace Tests
             Assert.Equal(0, Page());
             Assert.False(Shown<LoadingView>());
             Assert.False((bool)User("bob@example.com")["paired"]);
+        }
+
+        [Theory]
+        [InlineData("", "Error in setting wifi credentials")]
+        [InlineData("/ssid", "Error in setting user credentials")]
+        public void DeviceReplyThatDoesNotParseShowsError(string parsedPath, string message)
+        {
+            var device = new HttpListener();
+            device.Prefixes.Add(Manager.WebApiManager.deviceUrl = $"http://127.0.0.1:{FreePort()}/");
+            device.Start();
+            Task.Run(() =>
+            {
+                while (device.IsListening)
+                {
+                    var context = device.GetContext();
+                    context.Response.OutputStream.Write(context.Request.Url.AbsolutePath == parsedPath ? "{\"response\":\"success\"}"u8 : default);
+                    context.Response.Close();
+                }
+            });
+            StartSetup();
+            Run("InfoView.wifiInput HomeNet", "InfoView.OnNextPage 1", "InfoView.OnNextPage 2", "InfoView.OnFinishPage");
+            device.Close();
+            Assert.Equal(message, View<MessagePopupView>().messageText.text);
+            Assert.False(Shown<LoadingView>());
         }
 
         [Fact]
