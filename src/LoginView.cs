@@ -50,24 +50,24 @@ namespace SYSATIX.ViewFramework
                                 }
                                 else
                                 {
-                                    Manager.WebApiManager.CallPairReadApi(emailInput.text, (success1, result1) =>
+                                    Manager.WebApiManager.CallPairReadApi(emailInput.text, (pairSuccess, pairResult) =>
                                     {
                                         // Login succeeded, so the pairing read decides between the
                                         // home screen and device setup.
-                                        var data1 = MiniJSON.Json.Deserialize(result1) as Dictionary<string, object>;
-                                        if (data1 != null && data1["response"].ToString().Equals("success"))
+                                        var pairData = MiniJSON.Json.Deserialize(pairResult) as Dictionary<string, object>;
+                                        if (pairData != null && pairData["response"].ToString().Equals("success"))
                                         {
-                                            SYSATIX.Manager.Manager.DataManager.userId = emailInput.text;
+                                            Manager.DataManager.userId = emailInput.text;
                                             // Valve and mute come from the login reply, not from
                                             // the pairing reply; "0" means off and any other value
                                             // means on.
-                                            SYSATIX.Manager.Manager.DataManager.isWaterOpen = data["valve"].ToString() == "0" ? false : true;
-                                            SYSATIX.Manager.Manager.DataManager.isMute = data["mute"].ToString() == "0" ? false : true;
-                                            SYSATIX.Manager.Manager.UIManager.GetView<WaterControlView>().SetTestTime(data["testTime"].ToString());
+                                            Manager.DataManager.isWaterOpen = data["valve"].ToString() != "0";
+                                            Manager.DataManager.isMute = data["mute"].ToString() != "0";
+                                            UIManager.GetView<WaterControlView>().SetTestTime(data["testTime"].ToString());
                                             Hide(false);
                                             UIManager.ShowView<HomeView>();
                                         }
-                                        else if (!success1)
+                                        else if (!pairSuccess)
                                         {
                                             UIManager.GetView<MessagePopupView>().ShowWithDetails("Error", "Error in logging in user", null);
                                         }
@@ -75,9 +75,9 @@ namespace SYSATIX.ViewFramework
                                         {
                                             // The user id is stored even without pairing because
                                             // the setup calls in the info view send it.
-                                            SYSATIX.Manager.Manager.DataManager.userId = emailInput.text;
-                                            string str = "In order to control device over WiFi, you must configure the connection on the device before using this Application.\nPress OK to continue your setup process.";
-                                            UIManager.GetView<MessagePopupView>().ShowWithDetails("Connect your device", str, () =>
+                                            Manager.DataManager.userId = emailInput.text;
+                                            string message = "In order to control device over WiFi, you must configure the connection on the device before using this Application.\nPress OK to continue your setup process.";
+                                            UIManager.GetView<MessagePopupView>().ShowWithDetails("Connect your device", message, () =>
                                             {
                                                 Hide(false);
                                                 UIManager.ShowView<InfoView>();
