@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CustomUiElements;
 
 namespace SYSATIX.ViewFramework
 {
@@ -39,24 +38,24 @@ namespace SYSATIX.ViewFramework
         /// </summary>
         private void ParseAndSetData(string data)
         {
-            var mS = data.Split('^');
+            var days = data.Split('^');
             int i = 0;
-            foreach (var s in mS)
+            foreach (var day in days)
             {
-                var s1 = s.Split('*');
-                var str1 = s1[0].Split(':');
-                var str2 = s1[1].Split(':');
-                weekMinMaxSliders[i].MinSlider.value = float.Parse(str1[0]);
+                var times = day.Split('*');
+                var start = times[0].Split(':');
+                var end = times[1].Split(':');
+                weekMinMaxSliders[i].MinSlider.value = float.Parse(start[0]);
                 // An end of 23 with nonzero minutes, as in the "23:59" written by SaveSchedule,
-                // means the end of the day, so the max slider is set to 0, which is 24 - 24.
-                if (float.Parse(str2[0]) >= 23 && float.Parse(str2[1]) > 0)
+                // means the end of the day, so the max slider is set to 0.
+                if (float.Parse(end[0]) >= 23 && float.Parse(end[1]) > 0)
                 {
-                    weekMinMaxSliders[i].MaxSlider.value = (24 - (float.Parse("24")));
+                    weekMinMaxSliders[i].MaxSlider.value = 0;
 
                 }
                 else
                 {
-                    weekMinMaxSliders[i].MaxSlider.value = (24 - (float.Parse(str2[0])));
+                    weekMinMaxSliders[i].MaxSlider.value = 24 - float.Parse(end[0]);
                 }
                 i++;
             }
@@ -71,15 +70,15 @@ namespace SYSATIX.ViewFramework
             UIManager.ShowView<LoadingView>();
             string save = string.Empty;
             int i = 0;
-            foreach (var t in weekMinMaxSliders)
+            foreach (var slider in weekMinMaxSliders)
             {
-                save = save + t.MinSlider.value.ToString("00") + ":00";
+                save = save + slider.MinSlider.value.ToString("00") + ":00";
                 save = save + "*";
                 // An end of 24 cannot be written as an hour, so it is saved as "23:59"; example:
                 // start 6, end 24 gives "06:00*23:59".
-                if (t.MaxSlider.RealValue < 24)
+                if (slider.MaxSlider.RealValue < 24)
                 {
-                    save = save + t.MaxSlider.RealValue.ToString("00") + ":00";
+                    save = save + slider.MaxSlider.RealValue.ToString("00") + ":00";
                 }
                 else
                 {
@@ -89,7 +88,7 @@ namespace SYSATIX.ViewFramework
                 {
                     save = save + "^";
                 }
-                Debug.Log(t.MinSlider.value + " : " + t.MaxSlider.RealValue);
+                Debug.Log(slider.MinSlider.value + " : " + slider.MaxSlider.RealValue);
                 i++;
             }
             Debug.Log(save);
