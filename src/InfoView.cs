@@ -160,7 +160,7 @@ namespace SYSATIX.ViewFramework
                     var data = MiniJSON.Json.Deserialize(result) as Dictionary<string, object>;
                     if (data != null && data["response"].ToString().Equals("success"))
                     {
-                        CallSetUserResetAPI();
+                        CallSetUserRestartAPI();
                     }
                     else
                     {
@@ -181,11 +181,11 @@ namespace SYSATIX.ViewFramework
         /// Last step. Only the transport success flag is checked here, not the response body, and
         /// on success the flow goes straight to the home screen.
         /// </summary>
-        public void CallSetUserResetAPI()
+        public void CallSetUserRestartAPI()
         {
             Manager.WebApiManager.CallSetUserRestartApi(Manager.DataManager.userId, (success, result) =>
             {
-                if(success == false)
+                if (!success)
                 {
                     UIManager.GetView<MessagePopupView>().ShowWithDetails("Error", "Error in restarting", null);
                     ShowFirstPage();
